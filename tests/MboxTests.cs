@@ -6,12 +6,13 @@ using Xunit;
 
 public class MboxTests
 {
-  static List<int> Run(ExtractEmailsPhoneMbox extract, string text, CancellationToken ctoken = default)
+  static List<int> Run(ExtractEmailsPhoneMbox extract, string text, bool cancelAtFirstReport = false)
   {
     string fname = Path.GetTempFileName();
     File.WriteAllText(fname, text);
     var progress = new List<int>();
-    extract.ExtractFromFile(fname, progress.Add, ctoken);
+    var cts = new CancellationTokenSource();
+    extract.ExtractFromFile(fname, p => { progress.Add(p); if (cancelAtFirstReport) cts.Cancel(); }, cts.Token);
     File.Delete(fname);
     return progress;
   }
@@ -79,14 +80,8 @@ public class MboxTests
   public void CancelledToken_StopsWithoutReporting100()
   {
     var extract = new ExtractEmailsPhoneMbox();
-    var cts = new CancellationTokenSource();
-    string fname = Path.GetTempFileName();
     // Longer than the reader's buffer, so the first report is below 100.
-    File.WriteAllText(fname, "From: first@example.com\n" + new string('\n', 9000) + "To: second@example.com\n");
-    var progress = new List<int>();
-
-    extract.ExtractFromFile(fname, p => { progress.Add(p); cts.Cancel(); }, cts.Token);
-    File.Delete(fname);
+    var progress = Run(extract, "From: first@example.com\n" + new string('\n', 9000) + "To: second@example.com\n", true);
 
     Assert.Equal(new[] { "first@example.com" }, extract.GetEmails());
     Assert.Single(progress);

@@ -31,8 +31,7 @@ public class PstTests
     var root = new MAPIFolder { Items = { alice, "a note, not a mail" }, Folders = { inbox } };
 
     string path = "/tmp/" + Guid.NewGuid() + ".pst";
-    lock (NameSpace.Stores)
-      NameSpace.Stores.Add(path, root);
+    NameSpace.Stores.Add(path, root);
     return path;
   }
 

@@ -32,16 +32,13 @@ namespace Microsoft.Office.Interop.Outlook
 
     public void AddStore(string path)
     {
-      lock (Stores)
+      MAPIFolder root;
+      if (!Stores.TryGetValue(path, out root))
       {
-        MAPIFolder root;
-        if (!Stores.TryGetValue(path, out root))
-        {
-          root = new MAPIFolder();
-          Stores.Add(path, root);
-        }
-        Folders.Add(root);
+        root = new MAPIFolder();
+        Stores.Add(path, root);
       }
+      Folders.Add(root);
     }
   }
 
