@@ -14,7 +14,7 @@ namespace ExtractorEmailPhone
     {
       List<string> phoneArray = new List<string>();
 
-      foreach (Match m in rePhone1.Matches(txt))
+      foreach (Match m in rePhone.Matches(txt))
       {
         // Keeps digits only, so "+1 (555) 010-2000" becomes "15550102000" (11 digits, kept).
         string phone = new string(m.Value.Where(c => Char.IsDigit(c)).ToArray());
@@ -28,6 +28,6 @@ namespace ExtractorEmailPhone
       return phoneArray;
     }
 
-    Regex rePhone1 = new Regex(@"\+[()\d- ]+", RegexOptions.Compiled);
+    Regex rePhone = new Regex(@"\+[()\d- ]+", RegexOptions.Compiled);
   }
 }
