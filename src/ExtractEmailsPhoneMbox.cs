@@ -30,11 +30,11 @@ namespace ExtractorEmailPhone
         // A header line is searched for one address only and never for phones.
         if (line.StartsWith(it))
         {
-          Match but = reEmail.Match(line);
-          if (but.Success)
+          Match match = reEmail.Match(line);
+          if (match.Success)
           {
             // Lower-cased so the same address in different case counts once.
-            string email = but.Groups[1].Value.ToLowerInvariant();
+            string email = match.Groups[1].Value.ToLowerInvariant();
             //add email to dictionary
             int x = 0;
             if (emails.TryGetValue(email, out x))
@@ -66,7 +66,7 @@ namespace ExtractorEmailPhone
       phones.Clear();
       using (StreamReader sr = File.OpenText(fname))
       {
-        var progFac = sr.BaseStream.Length;
+        var fileLength = sr.BaseStream.Length;
         int lineIndex = 0;
         while (!ctoken.IsCancellationRequested)
         {
@@ -83,7 +83,7 @@ namespace ExtractorEmailPhone
             // the line being processed.
             long prog = sr.BaseStream.Position;
             // Multiplying first keeps integer precision: 512 of 2048 bytes gives 25.
-            int val = (int)((prog * 100) / (progFac));
+            int val = (int)((prog * 100) / fileLength);
             progress(val);
           }
         }
