@@ -94,34 +94,32 @@ namespace ExtractorEmailPhone
 
         if (it is Microsoft.Office.Interop.Outlook.MailItem)
         {
-          Microsoft.Office.Interop.Outlook.MailItem mail;
-
-          mail = it as Microsoft.Office.Interop.Outlook.MailItem;
-          string str = mail.Body;
-          string str2 = mail.SenderEmailAddress;
+          Microsoft.Office.Interop.Outlook.MailItem mail = it as Microsoft.Office.Interop.Outlook.MailItem;
+          string body = mail.Body;
+          string sender = mail.SenderEmailAddress;
 
           // Only a value with '@' after its first character is counted; sender values are stored
           // as returned, without lower-casing.
-          if (!string.IsNullOrEmpty(str2) && str2.IndexOf('@') > 0)
+          if (!string.IsNullOrEmpty(sender) && sender.IndexOf('@') > 0)
           {
             int x = 0;
             //add email to emails dictionary
-            if (emails.TryGetValue(str2, out x))
-              emails[str2]++;
+            if (emails.TryGetValue(sender, out x))
+              emails[sender]++;
             else
-              emails.Add(str2, 1);
+              emails.Add(sender, 1);
           }
-          if (!string.IsNullOrEmpty(str))
+          if (!string.IsNullOrEmpty(body))
           {
-            var FindedPhones = ExtractPhonesFromString(str);
-            foreach(var s2 in FindedPhones)
+            var FindedPhones = ExtractPhonesFromString(body);
+            foreach(var phone in FindedPhones)
             {
               int x = 0;
               //add phones to dictionary
-              if (phones.TryGetValue(s2, out x))
-                phones[s2]++;
+              if (phones.TryGetValue(phone, out x))
+                phones[phone]++;
               else
-                phones.Add(s2, 1);
+                phones.Add(phone, 1);
             }
           }
         }
