@@ -63,9 +63,9 @@ namespace ExtractorEmailPhone
       {
         using (var fs = fi.OpenRead())
         {
-          int count = fs.Read(head, 0, 4);
+          int count = fs.Read(head, 0, head.Length);
           // Files shorter than four bytes are ignored with no message.
-          if (count != 4)
+          if (count != head.Length)
             return;
         }
 
