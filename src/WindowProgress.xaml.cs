@@ -41,7 +41,7 @@ namespace ExtractorEmailPhone
         // rather than the task.
         await Task.Factory.StartNew(() => this.Extract(), ctoken.Token);
       }
-      catch (Exception ex)
+      catch (Exception)
       {
       }
 
