@@ -101,12 +101,14 @@ namespace ExtractorEmailPhone
         // Blocks until the progress window closes; the results are then read even after a cancel,
         // giving partial lists.
         win.ShowDialog();
+        // A failed extraction is shown as an error below, not as results.
+        if (win.error != null)
+          throw win.error;
 
         //get result
         emails = extractClass.GetEmails();
         phones = extractClass.GetPhones();
 
-        // Re-enabled only on success; if reading results throws, the button stays disabled.
         buttonFind.IsEnabled = true;
 
         //add result in data grid
@@ -130,6 +132,7 @@ namespace ExtractorEmailPhone
       catch (Exception ex)
       {
         MessageBox.Show(ex.Message, "Error");
+        buttonFind.IsEnabled = true;
       }
     }
 

@@ -13,6 +13,8 @@ namespace ExtractorEmailPhone
   {
     CancellationTokenSource ctoken;
     public string fname = "";
+    // The exception that stopped the extraction, or null; the caller reports it.
+    public Exception error;
 
     //class which contain functions for extract files
     public ExtractInterface extractClass;
@@ -28,7 +30,7 @@ namespace ExtractorEmailPhone
 
     /// <summary>
     /// Runs the extraction off the UI thread; when it finishes, DialogResult is true unless Cancel
-    /// was pressed.
+    /// was pressed or the extraction threw.
     /// </summary>
     async void Start()
     {
@@ -41,13 +43,16 @@ namespace ExtractorEmailPhone
         // rather than the task.
         await Task.Factory.StartNew(() => this.Extract(), ctoken.Token);
       }
-      catch (Exception)
+      catch (Exception ex)
       {
+        // After Cancel the run ends as cancelled, as before.
+        if (!ctoken.IsCancellationRequested)
+          error = ex;
       }
 
       // Setting DialogResult closes the modal window and returns control to ShowDialog in the main
       // window.
-      DialogResult = !ctoken.IsCancellationRequested;
+      DialogResult = error == null && !ctoken.IsCancellationRequested;
     }
 
     private void windowsProgress_Loaded(object sender, RoutedEventArgs e)
