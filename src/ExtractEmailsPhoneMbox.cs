@@ -17,7 +17,7 @@ namespace ExtractorEmailPhone
 
     //regular expression for extract email
     Regex reEmail = new Regex(@"(\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*\b)", RegexOptions.Compiled);
-    //string for find in line
+    //header names to find at the start of a line, in any case
     string[] flagSearch = { "From:", "To:", "Return-path:" };
 
     void Extract(string line)
@@ -28,7 +28,7 @@ namespace ExtractorEmailPhone
       foreach (var it in flagSearch)
       {
         // A header line is searched for one address only and never for phones.
-        if (line.StartsWith(it))
+        if (line.StartsWith(it, StringComparison.OrdinalIgnoreCase))
         {
           Match match = reEmail.Match(line);
           if (match.Success)
