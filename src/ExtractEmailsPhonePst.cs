@@ -35,7 +35,7 @@ namespace ExtractorEmailPhone
 
       /* select OUTLOOK profile, switch false to show profile selection dialog */
       session.Session.Logon("outlook", "", false, true);
-      // Adds the file as a store in the open profile.
+      // Adds the file as a store in the open profile; it is removed again after the walk.
       session.Session.AddStore(fname);
 
       // I Know that only 1 PST is added so this works.
@@ -50,6 +50,7 @@ namespace ExtractorEmailPhone
       }
 
       Iterate(pstRoot);
+      session.Session.RemoveStore(pstRoot);
 
       if (!ctoken.IsCancellationRequested)
         progress(100);

@@ -40,6 +40,11 @@ namespace Microsoft.Office.Interop.Outlook
       }
       Folders.Add(root);
     }
+
+    public void RemoveStore(MAPIFolder folder)
+    {
+      Folders.Remove(folder);
+    }
   }
 
   public class Folders : List<MAPIFolder>
