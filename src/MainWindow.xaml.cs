@@ -109,8 +109,6 @@ namespace ExtractorEmailPhone
         emails = extractClass.GetEmails();
         phones = extractClass.GetPhones();
 
-        buttonFind.IsEnabled = true;
-
         //add result in data grid
         var cEmails = new List<CEmail>();
         // Numbers start at 1 for the "#" column.
@@ -132,6 +130,9 @@ namespace ExtractorEmailPhone
       catch (Exception ex)
       {
         MessageBox.Show(ex.Message, "Error");
+      }
+      finally
+      {
         buttonFind.IsEnabled = true;
       }
     }
